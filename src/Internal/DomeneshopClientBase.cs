@@ -17,7 +17,7 @@ namespace Abstractions.Integrations.Domeneshop.Internal
             http = client;
             // Relative paths below rely on the trailing slash, e.g. "domains" resolves to
             // ".../v0/domains".
-            client.BaseAddress = new Uri(API_URL);
+            client.BaseAddress = new Uri(options.ApiUrl ?? API_URL);
 
             // Cleared first so a passed-in client keeps only this product token.
             client.DefaultRequestHeaders.UserAgent.Clear();

@@ -1,0 +1,11 @@
+using System.Text.Json.Serialization;
+
+namespace Abstractions.Integrations.Domeneshop;
+
+public class Domain
+{
+    public int Id { get; set; }
+
+    [JsonPropertyName("domain")]
+    public string? Name { get; set; }
+}

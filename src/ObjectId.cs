@@ -1,0 +1,6 @@
+namespace Abstractions.Integrations.Domeneshop;
+
+public class ObjectId
+{
+    public int Id { get; set; }
+}
